@@ -45,9 +45,6 @@ public class FacebookLogin : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		pd = gameController.GetComponent<PlayerData> ();
-
-		fbhsp = fbConfirmPanel.GetComponent<HighScorePanel> ();
 	}
 	
 	// Update is called once per frame
@@ -59,6 +56,9 @@ public class FacebookLogin : MonoBehaviour {
 	/// Stays disabled until the SDK finishes initialising; InitCallback enables it again.
 	/// </summary>
 	void Awake (){
+		pd = gameController.GetComponent<PlayerData> ();
+
+		fbhsp = fbConfirmPanel.GetComponent<HighScorePanel> ();
 		FB.Init (InitCallback, OnHideUnity);
 		enabled = false;
 	}

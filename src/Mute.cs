@@ -76,12 +76,12 @@ public class Mute : MonoBehaviour {
         
         if (gc.SFXState == 1)
         {
-            as1.enabled = muted;
-            as2.enabled = muted;
+            as1.enabled = !muted;
+            as2.enabled = !muted;
         }
         if (gc.MusicState == 1)
         {
-            as3.enabled = muted;
+            as3.enabled = !muted;
         }
         
 	}

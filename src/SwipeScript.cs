@@ -6,6 +6,8 @@ using UnityEngine;
 /// </summary>
 public class SwipeScript : MonoBehaviour {
 
+	public enum listOfItems { balls, accessories, hats, trails }
+
 	Vector2 fingerStartPos = Vector2.zero;
 	GameObject[] scrollAreas;
 	float minSwipeDist = 50f;
