@@ -450,7 +450,7 @@ public class Scene {
 	}
 
 	// A click on the active object of that name (or on its copy): a button acts when active, enabled and
-	// interactable, a toggle flips; then one frame.
+	// interactable, a toggle flips. It lands in a frame of its own, after the Starts of what has just been shown.
 	public static void Click (string name) {
 		GameObject go = GameObject.Find (name) ?? GameObject.Find (name + "(Clone)");
 		if (go == null) {
@@ -460,6 +460,7 @@ public class Scene {
 	}
 
 	public static void Click (GameObject go) {
+		Engine.Frame ();
 		Button b = go ? go.GetComponent<Button> () : null;
 		Toggle t = go ? go.GetComponent<Toggle> () : null;
 		if (b != null && b.isActiveAndEnabled && b.interactable) {
