@@ -29,7 +29,7 @@ public class GameController : MonoBehaviour {
 	Image rpImage;
 	Camera cam;
 
-	GameObject currentOpenPanel;
+	List<GameObject> openPanels = new List<GameObject> ();
 	List<GameObject> placedBumpers = new List<GameObject> ();
 
 	public bool AdRunning { get; set; }
@@ -115,15 +115,17 @@ public class GameController : MonoBehaviour {
 	}
 
 	public void setCurrentOpenPanel (GameObject panel) {
-		currentOpenPanel = panel;
+		openPanels.Remove (panel);
+		openPanels.Add (panel);
 	}
 
+	// Panels can open over one another: the last one opened is closed, and the one under it is open again.
 	public void closeCurrentOpenPanel () {
-		GameObject panel = currentOpenPanel;
-		if (panel == null) {
+		if (openPanels.Count == 0) {
 			return;
 		}
-		currentOpenPanel = null;
+		GameObject panel = openPanels [openPanels.Count - 1];
+		openPanels.RemoveAt (openPanels.Count - 1);
 		HighScorePanel hsp = panel.GetComponent<HighScorePanel> ();
 		if (hsp) {
 			hsp.PanelOff2 ();

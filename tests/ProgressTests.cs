@@ -53,6 +53,9 @@ public class ProgressTests : Play {
 		Round (10);
 		Assert.Equal (200, S.GC.DecorationPoints);
 		Assert.True (S.ItemPicker.activeSelf);
+		Click ("Option");
+		Assert.Equal ("AchievementPanel,NewItemPanel", S.OpenPanels ());
+		Click ("CloseNewItem");
 		Click ("CloseAchievement");
 		Assert.Equal (0, S.GC.DecorationPoints);
 		Assert.True (S.ItemPicker.activeSelf);
