@@ -103,7 +103,6 @@ namespace UnityEngine {
 		public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
 		public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
 		public T GetComponent<T> () { return gameObject.GetComponent<T> (); }
-		public T GetComponentInChildren<T> () { return gameObject.GetComponentInChildren<T> (); }
 	}
 
 	public class Behaviour : Component {
@@ -165,8 +164,6 @@ namespace UnityEngine {
 		static Vector3 Divide (Vector3 a, Vector3 b) {
 			return new Vector3 (b.x == 0 ? a.x : a.x / b.x, b.y == 0 ? a.y : a.y / b.y, b.z == 0 ? a.z : a.z / b.z);
 		}
-
-		public void SetParent (Transform newParent) { SetParent (newParent, true); }
 
 		public void SetParent (Transform newParent, bool worldPositionStays) {
 			Vector3 world = position;

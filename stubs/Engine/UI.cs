@@ -10,7 +10,6 @@ namespace UnityEngine.Events {
 	public abstract class UnityEventBase {
 		protected List<Delegate> calls = new List<Delegate> ();
 
-		public void RemoveAllListeners () { calls.Clear (); }
 
 		// A copy for Instantiate, with each listener handed over by the map.
 		internal UnityEventBase Copy (Func<Delegate, Delegate> map) {
