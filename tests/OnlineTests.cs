@@ -9,14 +9,6 @@ public class OnlineTests : Play {
 		return JsonUtility.ToJson (new PlayerRecord { id = id, name = "x", highscore = highscore, inventory = inventory });
 	}
 
-	static string Unlocked (params int[] items) {
-		char[] inv = new string ('0', 100).ToCharArray ();
-		foreach (int i in items) {
-			inv[i] = '1';
-		}
-		return new string (inv);
-	}
-
 	PlayerRecord Stored (string id) { return JsonUtility.FromJson<PlayerRecord> (Server.Records[id]); }
 
 	// The login and logout buttons of the three screens show the given state.

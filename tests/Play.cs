@@ -38,6 +38,15 @@ public abstract class Play : IDisposable {
 
 	protected static void Click (string name) { Scene.Click (name); }
 
+	// An inventory string of the scene's 100 items with these unlocked.
+	protected static string Unlocked (params int[] items) {
+		char[] inv = new string ('0', 100).ToCharArray ();
+		foreach (int i in items) {
+			inv[i] = '1';
+		}
+		return new string (inv);
+	}
+
 	protected Vector3 BallPosition { get { return S.Ball.transform.position; } }
 
 	// Waits (at most the given seconds) until the condition holds.

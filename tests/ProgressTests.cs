@@ -6,16 +6,6 @@ using Xunit;
 
 public class ProgressTests : Play {
 
-	static bool Shown (string name) { return GameObject.Find (name) != null; }
-
-	static string Inventory (params int[] unlocked) {
-		char[] inv = new string ('0', 100).ToCharArray ();
-		foreach (int i in unlocked) {
-			inv[i] = '1';
-		}
-		return new string (inv);
-	}
-
 	[Fact]
 	public void ANewBestMilestoneShowsItsBadgeAndPanelAndClosingItRunsTheInterstitial () {
 		Start ();

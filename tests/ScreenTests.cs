@@ -7,14 +7,6 @@ public class ScreenTests : Play {
 
 	static T Find<T> (string name) { return GameObject.Find (name).GetComponent<T> (); }
 
-	static string Unlocked (params int[] items) {
-		char[] inv = new string ('0', 100).ToCharArray ();
-		foreach (int i in items) {
-			inv[i] = '1';
-		}
-		return "Inventory=" + new string (inv);
-	}
-
 	static string Prefs (params string[] lines) {
 		string file = Path.GetTempFileName ();
 		File.WriteAllLines (file, lines);
@@ -23,7 +15,7 @@ public class ScreenTests : Play {
 
 	[Fact]
 	public void ABodyChosenOnTheSecondPageGoesOnBothBallsAndStays () {
-		string prefs = Prefs (Unlocked (0, 25, 40, 80));
+		string prefs = Prefs ("Inventory=" + Unlocked (0, 25, 40, 80));
 		Start (prefs);
 		Click ("Style");
 		Assert.Equal ("StylePanel", S.OpenPanels ());
@@ -45,7 +37,7 @@ public class ScreenTests : Play {
 
 	[Fact]
 	public void EyesMouthsAndHatsFillTheirOwnSlotsAndLockedIconsDoNothing () {
-		PlayerPrefs.SetString ("Inventory", Unlocked (0, 40, 43, 65, 80, 84).Substring (10));
+		PlayerPrefs.SetString ("Inventory", Unlocked (0, 40, 43, 65, 80, 84));
 		Start ();
 		Click ("Style");
 		Scene.Click (S.Icon ("balls", 3));
