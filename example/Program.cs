@@ -11,6 +11,7 @@ public static class Program {
 	public static void Main () {
 		Engine.SetScreen (480, 800);
 		Stubs.ScoreServer server = new Stubs.ScoreServer ();
+		server.RecordsFile = Path.Combine (AppContext.BaseDirectory, "records.json");
 		server.Start ();
 		Engine.PrefsFile = Path.Combine (AppContext.BaseDirectory, "progress.prefs");
 		Scene scene = Scene.Build ();
@@ -28,6 +29,7 @@ public static class Program {
 			}
 			Console.WriteLine (Status (scene));
 		}
+		Engine.Run (0.1f); // a few more frames, as an app still plays while it closes: a sync under way reaches the server
 		server.Stop ();
 	}
 

@@ -375,6 +375,7 @@ public class Scene {
 		gc.bumpers = s.Bumpers;
 		gc.maxBumpers = 3;
 		gc.trailButtons = trailButtons;
+		gc.colourSection = s.Colours.gameObject;
 		s.Player.facebookLogin = fbGo;
 		s.Player.numberController = ncGo;
 		s.Player.styleController = s.scGo;
@@ -412,7 +413,7 @@ public class Scene {
 		GameObject go = Ui ("ColourSection", parent);
 		ColourSection cs = go.AddComponent<ColourSection> ();
 		cs.GC = gcGo;
-		cs.notUnlocked = Txt ("NotUnlocked", go, "Reach a score of 60 to unlock colours.").gameObject;
+		cs.notUnlocked = Txt ("NotUnlocked", go, "Colours are not unlocked yet.").gameObject;
 		GameObject all = cs.AllStyleOptions = Off (Ui ("StyleOptions", go));
 		cs.colours = Choices ("Colour", all, cs.SetColour);
 		cs.graphics = Off (Choices ("Graphic", all, cs.SetGraphic));

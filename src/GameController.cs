@@ -19,6 +19,7 @@ public class GameController : MonoBehaviour {
 	public GameObject[] bumpers;
 	public int maxBumpers;
 	public GameObject[] trailButtons;
+	public GameObject colourSection;
 
 	BallControl bc;
 	SelfPlayer sp;
@@ -26,6 +27,7 @@ public class GameController : MonoBehaviour {
 	SettingsController setc;
 	NumberController nc;
 	AchievementController ac;
+	ColourSection cs;
 	Image rpImage;
 	Camera cam;
 
@@ -62,7 +64,9 @@ public class GameController : MonoBehaviour {
 		ac = achievementController.GetComponent<AchievementController> ();
 		rpImage = rpBadge.GetComponent<Image> ();
 		cam = mainCamera.GetComponent<Camera> ();
+		cs = colourSection.GetComponent<ColourSection> ();
 
+		ReadSavedProgress ();
 		GetScores ();
 		sc.produceInventory (InventoryString);
 		sc.SetSprite ();
@@ -137,7 +141,7 @@ public class GameController : MonoBehaviour {
 		}
 	}
 
-	// A raised best is saved at once, since the next round's GetScores reads the saved values back.
+	// A raised best is saved at once, even when the round ends on the item picker.
 	public void updateScore () {
 		if (bc.Score > CloudVariables.Highscore) {
 			CloudVariables.Highscore = bc.Score;
@@ -171,7 +175,8 @@ public class GameController : MonoBehaviour {
 		return new string (inv);
 	}
 
-	public void GetScores () {
+	// The saved progress is read once, at start; after that the game's own values are the newer ones.
+	void ReadSavedProgress () {
 		CloudVariables.Highscore = Pref ("Highscore", 0);
 		DecorationPoints = Pref ("DecorationPoints", 0);
 		BonusPoints = Pref ("BonusPoints", 0);
@@ -183,7 +188,9 @@ public class GameController : MonoBehaviour {
 		}
 		SFXState = Pref ("SFXState", 1);
 		MusicState = Pref ("MusicState", 1);
+	}
 
+	public void GetScores () {
 		UpdateNumbers ();
 		updateDecorationPointMessage ();
 		SetRPSprite ();
@@ -277,5 +284,6 @@ public class GameController : MonoBehaviour {
 		foreach (GameObject b in trailButtons) {
 			b.GetComponent<Button> ().interactable = CloudVariables.Highscore >= 30;
 		}
+		cs.Unlock (true, CloudVariables.Highscore);
 	}
 }

@@ -1,6 +1,8 @@
-// Stands in for the game's score server: player records kept in memory, served over HTTP on 127.0.0.1.
+// Stands in for the game's score server: player records kept in memory (and in RecordsFile where the host names one),
+// served over HTTP on 127.0.0.1.
 using System;
 using System.Collections.Concurrent;
+using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
@@ -20,7 +22,13 @@ namespace Stubs {
 		/// <summary>id -> record JSON.</summary>
 		public ConcurrentDictionary<string, string> Records { get; } = new ConcurrentDictionary<string, string> ();
 
+		/// <summary>Where the records are kept between starts: read at Start, written at each PUT; null keeps them in memory only.</summary>
+		public string RecordsFile { get; set; }
+
 		public void Start () {
+			if (RecordsFile != null && File.Exists (RecordsFile)) {
+				foreach (KeyValuePair<string, string> r in JsonSerializer.Deserialize<Dictionary<string, string>> (File.ReadAllText (RecordsFile))) Records [r.Key] = r.Value;
+			}
 			TcpListener probe = new TcpListener (IPAddress.Loopback, 0);
 			probe.Start ();
 			int port = ((IPEndPoint)probe.LocalEndpoint).Port;
@@ -52,6 +60,7 @@ namespace Stubs {
 			if (path.StartsWith ("/players/") && method == "PUT") {
 				using (StreamReader reader = new StreamReader (ctx.Request.InputStream, Encoding.UTF8)) body = reader.ReadToEnd ();
 				Records [Uri.UnescapeDataString (path.Substring (9))] = body;
+				if (RecordsFile != null) File.WriteAllText (RecordsFile, JsonSerializer.Serialize (Records));
 				status = 200;
 			} else if (path.StartsWith ("/players/") && method == "GET") {
 				if (Records.TryGetValue (Uri.UnescapeDataString (path.Substring (9)), out body)) status = 200;

@@ -82,6 +82,30 @@ public class ProgressTests : Play {
 	}
 
 	[Fact]
+	public void PointsEarnedOrSpentStayWhenAPanelOpens () {
+		PlayerPrefs.SetInt ("DecorationPoints", 10);
+		Start ();
+		Click ("Play");
+		Hit ();
+		Hit ();
+		Click ("Style");
+		Click ("CloseStyle");
+		Assert.Equal (12, S.GC.DecorationPoints);
+		Assert.True (Until (() => !S.Ball.GameStarted, 8));
+		Assert.Equal (12, PlayerPrefs.GetInt ("DecorationPoints"));
+
+		Engine.Clear ();
+		PlayerPrefs.SetInt ("DecorationPoints", 198);
+		Start ();
+		Round (2);
+		Click ("Settings");
+		Click ("CloseSettings");
+		Click ("Option");
+		Assert.Equal (0, S.GC.DecorationPoints);
+		Assert.Equal (0, PlayerPrefs.GetInt ("DecorationPoints"));
+	}
+
+	[Fact]
 	public void AWatchedVideoGivesBonusPointsThatTripleEachHit () {
 		Start ();
 		Assert.True (S.RewardButton.activeSelf);

@@ -191,12 +191,18 @@ public class ScreenTests : Play {
 	}
 
 	[Fact]
-	public void TheColourSectionMovesItsMarkersAndSetsTheGraphic () {
+	public void AHighScoreOf60OpensTheColourSectionsSwitcherAndAGraphicGoesOnTheBalls () {
+		PlayerPrefs.SetInt ("Highscore", 59);
 		Start ();
 		Click ("Style");
-		S.Colours.Unlock (true, 60);
-		Engine.Frame ();
-		Assert.True (Find<Button> ("Switcher").interactable);
+		Assert.False (Find<Button> ("Switcher").interactable);
+		Assert.True (GameObject.Find ("LockedBadge"));
+		Assert.Null (GameObject.Find ("NotUnlocked"));
+
+		Engine.Clear ();
+		PlayerPrefs.SetInt ("Highscore", 60);
+		Start ();
+		Click ("Style");
 		Assert.Null (GameObject.Find ("LockedBadge"));
 		Click ("Colour2");
 		Assert.Equal (GameObject.Find ("Colour2").transform.position, GameObject.Find ("ColourMarker").transform.position);
@@ -207,12 +213,8 @@ public class ScreenTests : Play {
 		Assert.Equal (GameObject.Find ("Graphic3").transform.position, GameObject.Find ("GraphicMarker").transform.position);
 		Click ("Switcher");
 		Assert.Null (GameObject.Find ("Graphics"));
-
-		S.Colours.Unlock (true, 59);
-		Assert.True (GameObject.Find ("LockedBadge"));
-		S.Colours.Unlock (false, 0);
-		Assert.Null (GameObject.Find ("StyleOptions"));
-		Assert.True (GameObject.Find ("NotUnlocked"));
+		Click ("CloseStyle");
+		Assert.Equal ("body2", S.Ball.GetComponent<SpriteRenderer> ().sprite.name);
 	}
 
 	[Fact]
