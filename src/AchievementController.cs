@@ -61,7 +61,7 @@ public class AchievementController : MonoBehaviour {
 				curTag = 90;
 			} else if (i >= 80) {
 				temp = a80;
-				curTag = 90;
+				curTag = 80;
 			} else if (i >= 70) {
 				temp = a70;
 				curTag = 70;

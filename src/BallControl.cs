@@ -310,9 +310,9 @@ public class BallControl : MonoBehaviour {
 				if (!itemUnlocker) {
 					gc.UnlockItem_ChooseItem ();
 					itemUnlocker = true;
-				}
 
-				gc.DecorationPoints -= 200;
+					gc.DecorationPoints -= 200;
+				}
 
 			} else {
 				gc.SyncScores_Write ();

@@ -20,8 +20,10 @@ public class InstructionPages : MonoBehaviour {
         curPage+=direction;
         if(curPage == 0) {
 			left.SetActive(false);
+			right.SetActive(true);
 		} else if(curPage == transform.childCount - 2) {
 			right.SetActive(false);
+			left.SetActive(true);
 		} else {
 			right.SetActive(true);
             left.SetActive(true);

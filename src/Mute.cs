@@ -78,6 +78,7 @@ public class Mute : MonoBehaviour {
         {
             as1.enabled = !muted;
             as2.enabled = !muted;
+            as4.enabled = !muted;
         }
         if (gc.MusicState == 1)
         {

@@ -25,8 +25,7 @@ public class OnHit : MonoBehaviour
 
         set
         {
-            // The setter ignores its value and always stores 0.
-            index = 0;
+            index = value;
         }
     }
 	GameObject gameController;

@@ -94,6 +94,7 @@ public class RoundTests : Play {
 
 	[Fact]
 	public void UsingALifePutsTheBallBackAndTheRoundGoesOn () {
+		PlayerPrefs.SetInt ("DecorationPoints", 400);
 		Start ();
 		Click ("Play");
 		Engine.Run (1);
@@ -106,6 +107,12 @@ public class RoundTests : Play {
 		Assert.Equal ("-", S.OpenPanels ());
 		Assert.True (BallPosition.y > start.y);
 		Assert.True (Until (() => !S.Ball.GameStarted, 8));
+		Assert.Equal (200, S.GC.DecorationPoints);
+		S.GC.LivesPanelOn ();
+		Engine.Frame ();
+		Click ("UseLife");
+		Assert.True (Until (() => !S.Ball.GameStarted, 8));
+		Assert.Equal (200, S.GC.DecorationPoints);
 	}
 
 	[Fact]
