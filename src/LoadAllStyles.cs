@@ -33,7 +33,7 @@ public class LoadAllStyles : MonoBehaviour {
         int row = 0;
         for (int i = 0; i < iconCount; i++)
         {
-            GameObject obj = Instantiate(iconFiller) as GameObject;
+            GameObject obj = Instantiate(iconFiller);
             obj.transform.SetParent(this.transform, false);
 
             // posX and posY come from the filler's world position but are written here as a local

@@ -388,7 +388,7 @@ public class StyleController : MonoBehaviour {
             if (index == 0) {
                 gc.BallAccessoryIndex[2] = index;
             } else {
-                GameObject dummySelectionDisplay = Instantiate(trails[index]) as GameObject;
+                GameObject dummySelectionDisplay = Instantiate(trails[index]);
                 dummySelectionDisplay.transform.SetParent(dbAccessoryGO_trail.transform, false);
                 gc.BallAccessoryIndex[2] = index;
             }
@@ -409,14 +409,14 @@ public class StyleController : MonoBehaviour {
         for (int i = 0; i < sprites.Length; i++) {
 
             if (i % 20 == 0) {
-                subParent = Instantiate(content) as GameObject;
+                subParent = Instantiate(content);
                 subParent.transform.SetParent(content.transform.parent.transform, false);
                 if (i != 0) {
                     subParent.SetActive(false);
                 }
             }
 
-            GameObject iconButton = Instantiate(iconFiller) as GameObject;
+            GameObject iconButton = Instantiate(iconFiller);
             iconButton.transform.SetParent(subParent.transform, false);
             Button iconbutton = iconButton.GetComponent<Button>();
             iconbutton.image.overrideSprite = sprites[i];
@@ -438,7 +438,7 @@ public class StyleController : MonoBehaviour {
         }
         // One scroll button set is added per grid, beside the pages.
         GameObject parent = content.transform.parent.parent.gameObject;
-        GameObject scrollButtonHolder = Instantiate(buttonSet) as GameObject;
+        GameObject scrollButtonHolder = Instantiate(buttonSet);
         scrollButtonHolder.transform.SetParent(parent.transform, false);
     }
 
@@ -753,7 +753,7 @@ public class StyleController : MonoBehaviour {
                 Destroy(tmpBallAccessoryGO_trail.transform.GetChild(0).gameObject);
             }
             if (tmp_trail > 0) {
-                GameObject dummySelectionDisplay = Instantiate(trails[tmp_trail]) as GameObject;
+                GameObject dummySelectionDisplay = Instantiate(trails[tmp_trail]);
                 dummySelectionDisplay.transform.SetParent(tmpBallAccessoryGO_trail.transform, false);
             }
             if (tmp2 == 0) {
@@ -779,7 +779,7 @@ public class StyleController : MonoBehaviour {
 			Destroy(ballAccessoryGO_trail.transform.GetChild(0).gameObject);
 		}
 		if (tmp_trail > 0) {
-			GameObject dummySelectionDisplay = Instantiate(trails[tmp_trail]) as GameObject;
+			GameObject dummySelectionDisplay = Instantiate(trails[tmp_trail]);
 			dummySelectionDisplay.transform.SetParent(ballAccessoryGO_trail.transform, false);
             // The game ball's trail holder starts hidden once a trail is attached.
             // SetTempBallTrailState is the only method here that toggles trail visibility, and it
@@ -810,7 +810,7 @@ public class StyleController : MonoBehaviour {
 			if (dbAccessoryGO_trail.transform.childCount > 0) {
 				Destroy(dbAccessoryGO_trail.transform.GetChild(0).gameObject);
 			}
-			GameObject dummySelectionDisplay = Instantiate(trails[tmp_trail]) as GameObject;
+			GameObject dummySelectionDisplay = Instantiate(trails[tmp_trail]);
 			dummySelectionDisplay.transform.SetParent(dbAccessoryGO_trail.transform, false);
 		}
 		if (tmp2 == 0) {
