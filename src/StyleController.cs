@@ -303,8 +303,8 @@ public class StyleController : MonoBehaviour {
         inventoryHats = new bool[hats.Length];
 
         string subSkins = inventoryString.Substring(0, bodies.Length);
-        string subHats = inventoryString.Substring(bodies.Length, accessories.Length);
-        string subAccessories = inventoryString.Substring(inventoryString.Length - hats.Length, hats.Length);
+        string subAccessories = inventoryString.Substring(bodies.Length, accessories.Length);
+        string subHats = inventoryString.Substring(inventoryString.Length - hats.Length, hats.Length);
 
         for (int i = 0; i < subSkins	.Length; i++) {
             if (subSkins[i] == '0') {
@@ -314,17 +314,17 @@ public class StyleController : MonoBehaviour {
             }
         }
 
-        for (int i = 0; i < subHats.Length; i++) {
-            if (subHats[i] == '0') {
+        for (int i = 0; i < subAccessories.Length; i++) {
+            if (subAccessories[i] == '0') {
                 inventoryAccessories[i] = false;
             } else {
                 inventoryAccessories[i] = true;
             }
         }
 
-        for (int i = 0; i < subAccessories.Length; i++) {
+        for (int i = 0; i < subHats.Length; i++) {
             // In the hat block, both '0' and '2' count as locked.
-            if (subAccessories[i] == '0' || subAccessories[i] == '2') {
+            if (subHats[i] == '0' || subHats[i] == '2') {
                 inventoryHats[i] = false;
             } else {
                 inventoryHats[i] = true;
@@ -731,7 +731,7 @@ public class StyleController : MonoBehaviour {
         int tmp_eyes = gc.BallAccessoryIndex[0];
         int tmp_mouth = gc.BallAccessoryIndex[1];
         int tmp_trail = gc.BallAccessoryIndex[2];
-        int tmp2 = gc.BallHatIndex;
+        int tmp_hat = gc.BallHatIndex;
 
         // The temp ball is optional and is skipped when it is not assigned.
         if (tempBall) {
@@ -756,10 +756,10 @@ public class StyleController : MonoBehaviour {
                 GameObject dummySelectionDisplay = Instantiate(trails[tmp_trail]);
                 dummySelectionDisplay.transform.SetParent(tmpBallAccessoryGO_trail.transform, false);
             }
-            if (tmp2 == 0) {
+            if (tmp_hat == 0) {
                 tmpBallHatSR.sprite = defaultSprite;
             } else {
-                tmpBallHatSR.sprite = hats[tmp2];
+                tmpBallHatSR.sprite = hats[tmp_hat];
             }
         }
 
@@ -786,10 +786,10 @@ public class StyleController : MonoBehaviour {
             // does so on the temp ball.
             ballAccessoryGO_trail.SetActive(false);
         }
-        if (tmp2 == 0) {
+        if (tmp_hat == 0) {
             ballHatSR.sprite = defaultSprite;
         } else {
-            ballHatSR.sprite = hats[tmp2];
+            ballHatSR.sprite = hats[tmp_hat];
         }
 
 
@@ -813,10 +813,10 @@ public class StyleController : MonoBehaviour {
 			GameObject dummySelectionDisplay = Instantiate(trails[tmp_trail]);
 			dummySelectionDisplay.transform.SetParent(dbAccessoryGO_trail.transform, false);
 		}
-		if (tmp2 == 0) {
+		if (tmp_hat == 0) {
             dbHatSR.sprite = defaultSprite;
         } else {
-            dbHatSR.sprite = hats[tmp2];
+            dbHatSR.sprite = hats[tmp_hat];
         }
         yield return null;
     }
