@@ -57,9 +57,6 @@ public class AspectChanger : MonoBehaviour {
 		BallControl bc = ball.GetComponent<BallControl> ();
 		bc.BallStartPos = ball.transform.position;
 
-		Vector3 ballScale = backGround.transform.localScale;
-		ballScale = new Vector3 (ballScale.x * ratio, ballScale.y, ballScale.z);
-
 		// Must follow the resize and placement so BallControl records the adjusted positions and
 		// scales.
 		bc.BackGroundDetails ();
@@ -67,9 +64,7 @@ public class AspectChanger : MonoBehaviour {
 	}
 
 	private void Resize (GameObject temp, float ratio){
-		Transform temporary = temp.transform;
-
-		temporary.localScale = temporary.localScale * ratio;
+		temp.transform.localScale = temp.transform.localScale * ratio;
 	}
 	
 	// Update is called once per frame

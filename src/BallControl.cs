@@ -184,8 +184,6 @@ public class BallControl : MonoBehaviour {
 
 			Vector3 ball = this.transform.position;
 
-			Vector3 GO = this.transform.GetChild (0).position;
-
 		// Wrap points sit at 90% of the background half-width: a width of 10 centred at 0 sends
 		// the ball from x = 4.5 to x = -4.5.
 		float tolerance = 0.9f;

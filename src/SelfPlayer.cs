@@ -75,9 +75,7 @@ public class SelfPlayer : MonoBehaviour {
 	}
 
 	int GetCurrentIndex(GameObject[] array) {
-		int chosen;
-		chosen = Random.Range(0, array.Length);
-		return chosen;
+		return Random.Range(0, array.Length);
 	}
 
 	bool globalShouldFall;

@@ -465,9 +465,7 @@ public class StyleController : MonoBehaviour {
     /// Returns the sprite for a global index without touching the popup.
     /// </summary>
     public Sprite GetIconImage(int index) {
-        Sprite returnImage;
-        returnImage = new_indexToLocalIndex(index);
-        return returnImage;
+        return new_indexToLocalIndex(index);
     }
 
     /// <summary>
