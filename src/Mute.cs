@@ -7,10 +7,10 @@ public class Mute : MonoBehaviour {
 	public GameObject button;
     public GameObject achievementSound;
 
-	AudioSource as1;
-	AudioSource as2;
-    AudioSource as3;
-    AudioSource as4;
+	AudioSource hitSource;
+	AudioSource deathSource;
+    AudioSource musicSource;
+    AudioSource achievementSource;
 
     public GameObject GC;
     GameController gc;
@@ -31,10 +31,10 @@ public class Mute : MonoBehaviour {
     }
     // Use this for initialization
     void Awake () {
-		as1 = ball.GetComponent<AudioSource>();
-		as2 = ball.transform.GetChild(0).GetComponent<AudioSource>();
-        as3 = background.GetComponent<AudioSource>();
-        as4 = achievementSound.GetComponent<AudioSource>();
+		hitSource = ball.GetComponent<AudioSource>();
+		deathSource = ball.transform.GetChild(0).GetComponent<AudioSource>();
+        musicSource = background.GetComponent<AudioSource>();
+        achievementSource = achievementSound.GetComponent<AudioSource>();
 		buttonTxt = button.transform.GetChild(0).GetComponent<Text>();
 		muted = false;
 
@@ -48,14 +48,14 @@ public class Mute : MonoBehaviour {
     /// </summary>
     public void SoundEffectState(bool state)
     {
-        as1.enabled = state;
-        as2.enabled = state;
-        as4.enabled = state;
+        hitSource.enabled = state;
+        deathSource.enabled = state;
+        achievementSource.enabled = state;
     }
 
     public void MusicState(bool state)
     {
-        as3.enabled = state;
+        musicSource.enabled = state;
     }
 	
 	//allows the user to toggle all sounds
@@ -76,13 +76,13 @@ public class Mute : MonoBehaviour {
         
         if (gc.SFXState == 1)
         {
-            as1.enabled = !muted;
-            as2.enabled = !muted;
-            as4.enabled = !muted;
+            hitSource.enabled = !muted;
+            deathSource.enabled = !muted;
+            achievementSource.enabled = !muted;
         }
         if (gc.MusicState == 1)
         {
-            as3.enabled = !muted;
+            musicSource.enabled = !muted;
         }
         
 	}
